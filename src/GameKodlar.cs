@@ -470,13 +470,11 @@ public class GameKodlar : MonoBehaviour
         LevelKontrol = true;
 
         // Best-time keys are zero-based, so level 1 uses "BestM0" and "BestS0". A stored 0 counts
-        // as no record. Minutes and seconds are compared and stored separately.
-        if (PlayerPrefs.GetFloat("BestM" + (Gelen - 1)) > minutes || PlayerPrefs.GetFloat("BestM" + (Gelen - 1)) == 0)
+        // as no record. Whole times are compared, and both parts of the better run are stored.
+        float enIyi = PlayerPrefs.GetFloat("BestM" + (Gelen - 1)) * 60 + PlayerPrefs.GetFloat("BestS" + (Gelen - 1));
+        if (enIyi > minutes * 60 + seconds || enIyi == 0)
         {
             PlayerPrefs.SetFloat("BestM" + (Gelen - 1), minutes);
-        }
-        if (PlayerPrefs.GetFloat("BestS" + (Gelen - 1)) > seconds || PlayerPrefs.GetFloat("BestS" + (Gelen - 1)) == 0)
-        {
             PlayerPrefs.SetFloat("BestS" + (Gelen - 1), seconds);
         }
 
@@ -593,10 +591,10 @@ public class GameKodlar : MonoBehaviour
         {
 
             // The cast truncates toward zero. With endTime 4 seconds ahead this reads 3, 2, 1,
-            // then 0 for two seconds, and goes below 0 only five seconds after gerisay.
+            // and reaches 0 three seconds after gerisay.
             int guncelsaniye = (int)(endTime - Time.time);
 
-            if (guncelsaniye < 0)
+            if (guncelsaniye <= 0)
             {
                 guncelsaniye = 0;
                 TimeDownMenu.SetActive(false);
