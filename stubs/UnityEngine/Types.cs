@@ -97,8 +97,6 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default = 0,
-        Once = 1,
         Loop = 2
     }
 
@@ -146,7 +144,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenuAttribute : Attribute
     {
         public AddComponentMenuAttribute(string menuName)
