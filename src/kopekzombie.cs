@@ -49,6 +49,7 @@ public class kopekzombie : MonoBehaviour {
                 _animation["run"].wrapMode = WrapMode.Loop;
                 _animation.Play("run");
                 run = true;
+                idle = false;
             }
             // The step grows with distance: at 20 units the dog moves about 80 units per second.
             // MoveTowards never overshoots the player.
@@ -130,9 +131,9 @@ public class kopekzombie : MonoBehaviour {
         }
 
 
-        // Stopping the audio here silences the dog once it gives up the chase or the player has
-        // died.
-        if ((mesafe > 70 && attack == false && DeathControl.myZombieIsDead == false) || hasar.Death==true)
+        // Stopping the audio here silences a living dog once it gives up the chase or the player
+        // has died. A dead dog keeps its death animation.
+        if (((mesafe > 70 && attack == false) || hasar.Death==true) && DeathControl.myZombieIsDead == false)
         {
             if (idle == false)
             {

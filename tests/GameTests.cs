@@ -203,6 +203,12 @@ public class Jobs : Oyun
         Rider.transform.position = new Vector3(dog.transform.position.x, 0, dog.transform.position.z - 75);
         Engine.Frame(Kare);
         Assert.True(animation.IsPlaying("idle"));
+        Rider.transform.position = new Vector3(dog.transform.position.x, 0, dog.transform.position.z - 65);
+        Engine.Frame(Kare);
+        Assert.True(animation.IsPlaying("run"));
+        Rider.transform.position = new Vector3(dog.transform.position.x, 0, dog.transform.position.z - 75);
+        Engine.Frame(Kare);
+        Assert.True(animation.IsPlaying("idle"));
 
         dog.GetComponent<DamageEnemy>().myZombieIsDead = true;
         Engine.Frame(Kare);
@@ -389,6 +395,10 @@ public class Rules : Oyun
         Assert.Equal("01:50.00", kodlar.fBestTime);
         kodlar.minutes = 0;
         kodlar.seconds = 55;
+        kodlar.LevelBitti();
+        Assert.Equal("00:55.00", kodlar.fBestTime);
+        kodlar.minutes = 1;
+        kodlar.seconds = 10;
         kodlar.LevelBitti();
         Assert.Equal("00:55.00", kodlar.fBestTime);
     }
