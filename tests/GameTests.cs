@@ -386,21 +386,13 @@ public class Rules : Oyun
     public void BestTimeIsTheShorterWholeTime()
     {
         GameKodlar kodlar = Level(1);
-        foreach ((float minutes, float seconds) in new[] { (1f, 50f), (2f, 10f) })
+        foreach ((float minutes, float seconds, string best) in new[] { (1f, 50f, "01:50.00"), (2f, 10f, "01:50.00"), (0f, 55f, "00:55.00"), (1f, 10f, "00:55.00") })
         {
             kodlar.minutes = minutes;
             kodlar.seconds = seconds;
             kodlar.LevelBitti();
+            Assert.Equal(best, kodlar.fBestTime);
         }
-        Assert.Equal("01:50.00", kodlar.fBestTime);
-        kodlar.minutes = 0;
-        kodlar.seconds = 55;
-        kodlar.LevelBitti();
-        Assert.Equal("00:55.00", kodlar.fBestTime);
-        kodlar.minutes = 1;
-        kodlar.seconds = 10;
-        kodlar.LevelBitti();
-        Assert.Equal("00:55.00", kodlar.fBestTime);
     }
 
     [Fact]
