@@ -199,7 +199,6 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Vector3 forward;
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
@@ -215,13 +214,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Rotation is not kept: no script reads it, and nothing is drawn.
+        /// </summary>
         public void LookAt(Vector3 worldPosition)
         {
-            float distance = Vector3.Distance(position, worldPosition);
-            if (distance > 0)
-            {
-                forward = new Vector3((worldPosition.x - position.x) / distance, (worldPosition.y - position.y) / distance, (worldPosition.z - position.z) / distance);
-            }
         }
     }
 
