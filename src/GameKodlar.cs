@@ -394,8 +394,7 @@ public class GameKodlar : MonoBehaviour
 
         // Needs a "Player"-tagged object with kopekzarar. Its zararsayi is reset when the weapon
         // marker completes.
-        GameObject First = GameObject.FindGameObjectWithTag("Player");
-        player = First.GetComponent<kopekzarar>();
+        player = GameObject.FindGameObjectWithTag("Player").GetComponent<kopekzarar>();
 
     }
    
@@ -403,8 +402,7 @@ public class GameKodlar : MonoBehaviour
     IEnumerator Bekle()
     {
         yield return new WaitForSeconds(0.7f);
-        string gelen = "start";
-        kodlar.OpenPopup(gelen);
+        kodlar.OpenPopup("start");
     }
       /// <summary>
       /// Keeps zombierespawn true for only about one frame after the weapon marker completes.
@@ -491,17 +489,14 @@ public class GameKodlar : MonoBehaviour
         print("oybaslangic=" + oybaslangic);
         if (oysay == 5)
         {
-            int oy1 = 1;
-            PlayerPrefs.SetInt("oybaslangic", oy1);
-            int oysayisi = PlayerPrefs.GetInt("oybaslangic", 0);
-            PlayerPrefs.SetInt("oy", oysayisi);
+            PlayerPrefs.SetInt("oybaslangic", 1);
+            PlayerPrefs.SetInt("oy", 1);
             oylamasayfasi();
         }
 
         else
         {
-            int oy1 = oysay + 1;
-            PlayerPrefs.SetInt("oy", oy1);
+            PlayerPrefs.SetInt("oy", oysay + 1);
         }
         // With oysay at 5 the rating panel is up, so the complete panel waits for CancelOylama or
         // OylamaButton.

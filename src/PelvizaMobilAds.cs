@@ -209,16 +209,13 @@ public class PelvizaMobilAds : MonoBehaviour
         print("oybaslangic=" + sayac);
         if (OySay == 5)
         {
-            int z = 1;
-            PlayerPrefs.SetInt("oybaslangic", z);
-            int basla = PlayerPrefs.GetInt("oybaslangic", 0);
-            PlayerPrefs.SetInt("oy", basla);
+            PlayerPrefs.SetInt("oybaslangic", 1);
+            PlayerPrefs.SetInt("oy", 1);
             RateMenu.SetActive(true);
         }
         else
         {
-            int sayi = OySay + 1;
-            PlayerPrefs.SetInt("oy", sayi);
+            PlayerPrefs.SetInt("oy", OySay + 1);
         }
         StartCoroutine(ReklamGoster());
     }

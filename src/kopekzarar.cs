@@ -42,7 +42,6 @@ public class kopekzarar : MonoBehaviour
         // sound triggers LevelFailed once.
         if (!DeathSound.isPlaying && key)
         {
-            key = true;
             sound = true;
             key = false;
         }
@@ -86,8 +85,7 @@ public class kopekzarar : MonoBehaviour
         GameKontrol = GameObject.Find("kodlar").GetComponent<GameKodlar>();
         DeathSound = GetComponent<AudioSource>();
 
-        GameObject First = GameObject.FindGameObjectWithTag("Player");
-        oldu = First.GetComponent <BikeAnimation> ();
+        oldu = GameObject.FindGameObjectWithTag("Player").GetComponent <BikeAnimation> ();
     }
 
    
