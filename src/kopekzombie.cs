@@ -64,9 +64,9 @@ public class kopekzombie : MonoBehaviour {
                 attack = true;
                 if (run)
                 {
-                    bool itiraz = Random.Range(0, 2) == 0 ? true : false;
+                    bool saldiri3 = Random.Range(0, 2) == 0;
                     
-                    if (itiraz == true)
+                    if (saldiri3 == true)
                     {
 
                         _animation["attack 3"].wrapMode = WrapMode.Loop;
@@ -95,8 +95,8 @@ public class kopekzombie : MonoBehaviour {
             attack = true;
             if (run)
             {
-                bool itiraz = Random.Range(0, 2) == 0 ? true : false;
-                if (itiraz == true)
+                bool saldiri3 = Random.Range(0, 2) == 0;
+                if (saldiri3 == true)
                 {
 
                     _animation["attack 3"].wrapMode = WrapMode.Loop;
