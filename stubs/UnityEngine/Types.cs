@@ -160,12 +160,7 @@ namespace UnityEngine.UI
     }
 }
 
+// Nothing in the game calls into it; GameKodlar only names the namespace.
 namespace UnityEngine.SceneManagement
 {
-    /// <summary>
-    /// Nothing in the game calls it; it holds the namespace that GameKodlar names.
-    /// </summary>
-    public static class SceneManager
-    {
-    }
 }
